@@ -34,7 +34,7 @@ public class Host
         background = menu.background = Child(game.StartScreen, "background");
         foreach (var shown in new[] { "newgame", "quit", "continue", "default" })
             Child(background, shown);
-        // The menu's buttons, under the screen spots 400,300 (new game), 400,250 and 400,200.
+        // The menu's buttons, under the screen spots 400,300 (new game), 400,250 (continue) and 400,200 (quit).
         Box(Child(game.StartScreen, "newghover"), 400, 310, 0, 200, 40);
         Box(Child(game.StartScreen, "conthover"), 400, 260, 0, 200, 40);
         Box(Child(game.StartScreen, "quithover"), 400, 210, 0, 200, 40);
@@ -58,6 +58,7 @@ public class Host
         player.AddComponent<CharacterJump>();
         player.AddComponent<CharaterMovementSwipe>();
         player.AddComponent<swiping>();
+        // Steady mashing runs at about 30 and reaches the finish in some 75 of the countdown's 120 s.
         var run = player.AddComponent<VerticalMovement>();
         run.LRDetector = detector.gameObject;
         run.m_maxSpeed = 30;
