@@ -26,8 +26,8 @@ public class Host
 
         // End (lost and won), menu, game: the order in which GameManager plays them.
         var audio = new GameObject("AudioManager");
-        audio.AddComponent<AudioManager>();
-        music = new[] { audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>() };
+        music = audio.AddComponent<AudioManager>().bgmusic =
+            new[] { audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>(), audio.AddComponent<AudioSource>() };
 
         game.StartScreen = new GameObject("StartScreen");
         var menu = game.StartScreen.AddComponent<MenuScreen>();

@@ -26,10 +26,9 @@ public class AudioManager : MonoBehaviour
     public void StopAll()
     {
         
-            // Replaces the inspector array with every AudioSource in the scene, so getBGMusic
-            // afterwards returns this found set and its order, not the assigned one.
-            bgmusic = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
-            foreach (AudioSource audioS in bgmusic)
+            // Stops every AudioSource in the scene; the inspector array keeps its order for getBGMusic.
+            AudioSource[] allSources = FindObjectsOfType(typeof(AudioSource)) as AudioSource[];
+            foreach (AudioSource audioS in allSources)
             {
                 audioS.Stop();
             }

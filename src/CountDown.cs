@@ -15,8 +15,9 @@ public class CountDown : MonoBehaviour
 
     public void restart()
     {
-        // Each call starts another LoseTime coroutine; two running at once take two seconds off
-        // per second.
+        // Each call stops the running LoseTime coroutine before starting it again, so one runs at
+        // a time.
+        StopCoroutine("LoseTime");
         StartCoroutine("LoseTime");
     }
 

@@ -153,7 +153,7 @@ public class GameManager : MonoBehaviour
                 GameScreen.SetActive(true);
                 GameWonScreen.SetActive(false);
                 GameLostScreen.SetActive(false);
-                // Every entry into the main loop starts another countdown coroutine, including
+                // Every entry into the main loop restarts the countdown coroutine, including
                 // resuming from pause.
                 m_countdown.GetComponent<CountDown>().restart();
                 break;

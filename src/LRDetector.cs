@@ -87,14 +87,14 @@ public class LRDetector : MonoBehaviour
             StartTimer(); // Then immediately start it again
             if (m_delta <= m_smashThreshold)
             {
-                // CheckForKeyboardHalf runs twice for a key that is not on the right side, so
-                // Space triggers Jump twice.
-                if (CheckForKeyboardHalf(e.keyCode) == 1)
+                // CheckForKeyboardHalf runs once, so Space triggers Jump once.
+                int half = CheckForKeyboardHalf(e.keyCode);
+                if (half == 1)
                 {
                     m_prevKeyBoardHalf = m_keyBoardHalf;
                     m_keyBoardHalf = 1;
                 }
-                else if (CheckForKeyboardHalf(e.keyCode) == -1)
+                else if (half == -1)
                 {
                     m_prevKeyBoardHalf = m_keyBoardHalf;
                     m_keyBoardHalf = -1;

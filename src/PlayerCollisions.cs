@@ -73,8 +73,9 @@ public class PlayerCollisions : MonoBehaviour
         {
             m_static = false;
         }
-        // Leaving any collider clears hit at once, before its timer runs out.
+        // Leaving any collider clears hit and its timer at once, before the timer runs out.
         hit = false;
+        hitTimer = 0;
 
 
     }

@@ -20,8 +20,8 @@ public class SmashAnimation : MonoBehaviour
         if (Input.anyKeyDown) {
             smashCount += 1;
         }
-        // Also true while smashCount is 0, and once started the animation speed is never set back.
-        if (smashCount%15 == 0) {
+        // The 15th smash starts the animation, and its speed is never set back.
+        if (smashCount > 0 && smashCount%15 == 0) {
 
             introAnim.speed = 1;
 

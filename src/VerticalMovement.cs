@@ -55,7 +55,7 @@ public class VerticalMovement : MonoBehaviour
         keyStrokeFrequency = (keyStrokeFrequency < m_speed / m_maxSpeed) ?  m_speed / m_maxSpeed : keyStrokeFrequency;
 
         Debug.Log(m_speed/m_maxSpeed);
-        transform.Translate(transform.forward * m_speed * keyStrokeFrequency * Time.deltaTime);
+        transform.Translate(Vector3.forward * m_speed * keyStrokeFrequency * Time.deltaTime);
     }
 
     void GeneratePlayerSpeed()

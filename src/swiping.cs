@@ -42,9 +42,9 @@ public class swiping : MonoBehaviour {
     void Update()
     {
         if (Input.anyKeyDown) {
-            // The buffer holds maxKeyStrokes entries and the index is never bounds-checked here;
-            // it only resets when TimerHandling clears after a pause.
-            keyArray[currentKeyAmount++] = getKeyCoordinate();
+            // The buffer holds maxKeyStrokes entries; presses past them are left out until
+            // TimerHandling clears it after a pause.
+            if (currentKeyAmount < maxKeyStrokes) keyArray[currentKeyAmount++] = getKeyCoordinate();
             // Recomputed over the whole buffer on every press, so earlier keys in the run keep
             // counting.
             swipeMovemnet = checkForGesture();

@@ -78,8 +78,13 @@ public class GameTests
         Play("wait 1");
         Assert.Equal("intro", Field("state"));
         Assert.Equal("IntroScreen", Field("screen"));
+        // The intro's animation waits for 15 smashed keys.
+        Assert.Equal(0, Number("intro"));
+        Play("repeat 14 keys A");
+        Assert.Equal(0, Number("intro"));
+        Play("keys A");
         Assert.Equal(1, Number("intro"));
-        Play("wait 6.1");
+        Play("wait 5.6");
         Assert.Equal("mainGameLoop", Field("state"));
         Assert.Equal("GameScreen", Field("screen"));
         Assert.Equal("game", Field("music"));
@@ -174,13 +179,19 @@ public class GameTests
             Play("keys F D S A", "wait 0.5");
         Assert.Equal(-2, Number("lane"));
         Assert.Equal(-4, Number("x"));
+        // More presses without a rest than the keystroke buffer holds; a sweep after a rest still counts.
+        Play("repeat 10001 keys A", "wait 0.5", "keys A S D F", "wait 0.5");
+        Assert.Equal(-1, Number("lane"));
     }
 
     [Fact]
     public void SpaceJumpsOnceAndKeepsAFloorSpeedInTheAir()
     {
         NewGame();
+        var log = new StringWriter();
+        Console.SetError(log);
         Play("repeat 2 keys A K", "keys Space");
+        Assert.Single(log.ToString().Split('\n'), line => line.Trim() == "JUMP");
         Assert.True(Number("y") > 0);
         Assert.Equal(9, Number("speed"));
         Play("wait 0.3");

@@ -14,6 +14,7 @@ namespace UnityEngine
         {
             public MonoBehaviour owner;
             public IEnumerator steps;
+            public string name;
             public int frame;
             public double resumeAt;
         }
@@ -115,12 +116,16 @@ namespace UnityEngine
             EndCoroutines();
         }
 
-        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps)
+        internal static void StartCoroutine(MonoBehaviour owner, IEnumerator steps, string name = null)
         {
-            var routine = new Routine { owner = owner, steps = steps };
+            var routine = new Routine { owner = owner, steps = steps, name = name };
             routines.Add(routine);
             Step(routine);
         }
+
+        // Ends the coroutines that the owner started by that method's name.
+        internal static void StopCoroutine(MonoBehaviour owner, string name) =>
+            routines.RemoveAll(r => r.owner == owner && r.name == name);
 
         internal static void EndCoroutines() => routines.RemoveAll(r => !IsActive(r.owner));
 

@@ -14,6 +14,8 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public static Vector3 forward => new Vector3(0, 0, 1);
+
         public static Vector3 operator *(Vector3 v, float d) => new Vector3(v.x * d, v.y * d, v.z * d);
     }
 

@@ -119,7 +119,9 @@ namespace UnityEngine
         public void StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 
         public void StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null));
+            Engine.StartCoroutine(this, (IEnumerator)Engine.Method(GetType(), methodName).Invoke(this, null), methodName);
+
+        public void StopCoroutine(string methodName) => Engine.StopCoroutine(this, methodName);
 
         public static void print(object message) => Debug.Log(message);
     }
