@@ -134,7 +134,7 @@ namespace UnityEngine
 
         public Vector3 position;
         public Vector3 localScale = new Vector3(1, 1, 1);
-        public Vector3 forward => new Vector3(0, 0, 1);
+        public Vector3 forward => Vector3.forward;
 
         public void Translate(Vector3 translation) =>
             position = new Vector3(position.x + translation.x, position.y + translation.y, position.z + translation.z);
